@@ -25,5 +25,22 @@ namespace SpotLibApp.Tests
             Assert.Equal(8080, connectionSettings.PortNumber);
             Assert.False(connectionSettings.IsTelnetActive);
         }
+
+        [Fact]
+        public void SavedSettingsAreReadBackByANewInstance()
+        {
+            new ConnectionSettings().Save(true, 2323, "127.0.0.2");
+
+            ConnectionSettings connectionSettings = new ConnectionSettings();
+            Assert.True(connectionSettings.IsTelnetActive);
+            Assert.Equal(2323, connectionSettings.PortNumber);
+            Assert.Equal("127.0.0.2", connectionSettings.IpAddress);
+
+            AppSettingsViewModel viewModel =
+                new AppSettingsViewModel(null, new ConnectionSettings());
+            Assert.True(viewModel.IsTelnetActive);
+            Assert.Equal(2323, viewModel.PortNumber);
+            Assert.Equal("127.0.0.2", viewModel.IPAddress);
+        }
     }
 }

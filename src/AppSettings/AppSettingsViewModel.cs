@@ -77,10 +77,11 @@ namespace SpotLibApp.AppSettings
         {
             this.apiInit = apiInit;
             this.connectionSettings = connectionSettings;
-            // The interface is assigned before the port because this setter also writes PortNumber
-            // and connectionSettings.PortNumber.
+            // The IsTelnetActive setter overwrites PortNumber and connectionSettings.PortNumber with
+            // the interface's default, so the saved port is kept first and assigned after it.
+            int savedPortNumber = this.connectionSettings.PortNumber;
             IsTelnetActive = this.connectionSettings.IsTelnetActive;
-            PortNumber = this.connectionSettings.PortNumber;
+            PortNumber = savedPortNumber;
             IPAddress = this.connectionSettings.IpAddress;
 
             // The assignments above all set the flag, so it is cleared here so that loading the
