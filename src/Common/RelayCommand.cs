@@ -6,32 +6,15 @@ namespace SpotLibApp.Common
     /// <summary>
     /// A command that calls a view model method, for binding buttons to it
     /// </summary>
-    public class RelayCommand : ICommand
+    public class RelayCommand : RelayCommand<object>
     {
-        private readonly Action execute;
-
         /// <summary>
         /// Class constructor
         /// </summary>
         /// <param name="execute">method called when the command executes</param>
         public RelayCommand(Action execute)
+            : base(parameter => execute())
         {
-            this.execute = execute;
-        }
-
-        /// <summary>
-        /// The command can always execute, so this is never raised
-        /// </summary>
-        public event EventHandler CanExecuteChanged { add { } remove { } }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public void Execute(object parameter)
-        {
-            this.execute();
         }
     }
 
