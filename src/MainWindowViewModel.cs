@@ -266,7 +266,7 @@ namespace SpotLibApp
             // if init invalid operation exception
             catch (InvalidOperationException exc)
             {
-                api.DeInit();
+                this.DeInitAPI();
                 MessageBox.Show(exc.ToString(), "Cannot initialize API",
                     MessageBoxButton.OK, MessageBoxImage.Error);
                 this.StatusBarText = "Cannot initialize the Spot Lib";
@@ -345,11 +345,11 @@ namespace SpotLibApp
         /// <param name="spotId">ID of the spot for which the settings are to be displayed</param>
         private void SpotsViewModel_LoadSpotSettings(int spotId)
         {
-            this.isSpotSettingsOpen = true;
             this.StatusBarText = "Spot Settings";
 
-            if (api.IsInit)
+            if (this.api != null && api.IsInit)
             {
+                this.isSpotSettingsOpen = true;
                 // Settings for the chosen spot are loaded before the view is swapped in.
                 this.spotSettingsViewModel.Init(spotId);
                 this.CurrentContentViewModel = spotSettingsViewModel;
