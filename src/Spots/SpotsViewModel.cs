@@ -148,11 +148,12 @@ namespace SpotLibApp.Spots
                         // collection, which the presences view also shows.
                         if (spotEvent.SpotId == this.SpotList[i].SpotId)
                         {
+                            found = true;
                             clearSpotPresences(spotEvent.SpotId);
                         }
                     }
 
-                    // found is set only when an entry was replaced. Otherwise the event is
+                    // found is set when the spot is already listed. Otherwise the event is
                     // appended.
                     if (!found)
                     {
