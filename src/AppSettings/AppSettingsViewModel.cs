@@ -99,7 +99,17 @@ namespace SpotLibApp.AppSettings
             {
                 if (settingsChanged)
                 {
-                    apiInit.InitializeAPI(isTelnetActive, portNumber, ipAddress);
+                    try
+                    {
+                        apiInit.InitializeAPI(isTelnetActive, portNumber, ipAddress);
+                    }
+                    // As at start, a reader that cannot be reached is shown, and the settings
+                    // are still saved.
+                    catch (InvalidOperationException exc)
+                    {
+                        MessageBox.Show(exc.ToString(), "Cannot initialize API",
+                            MessageBoxButton.OK, MessageBoxImage.Error);
+                    }
                     connectionSettings.Save(isTelnetActive, portNumber, ipAddress);
                 }
 
