@@ -15,8 +15,8 @@ namespace SpotLibApp
             this.InitializeComponent();
             // The view model is created by the DataContext in the XAML, so InitializeComponent
             // must run before it can be read.
-            MainWindowViewModel Client = (MainWindowViewModel)this.DataContext;
-            this.Closing += Client.OnWindowClosing;
+            MainWindowViewModel viewModel = (MainWindowViewModel)this.DataContext;
+            this.Closing += viewModel.OnWindowClosing;
         }
     }
 }
