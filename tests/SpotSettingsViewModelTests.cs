@@ -12,8 +12,7 @@ namespace SpotLibApp.Tests
 
         public SpotSettingsViewModelTests()
         {
-            API api = this.api;
-            this.viewModel.OnAPIInit(ref api);
+            this.viewModel.OnAPIInit(ref this.api);
             this.viewModel.ToSpotView += () => this.toSpotViewCount++;
             this.api.SetSpotSettings(7, new SpotParameters { AntPower = 30, MaxQ = 15 });
         }
